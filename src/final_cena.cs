@@ -51,7 +51,7 @@ public class final_cena : MonoBehaviour {
 				carregarFase("fase1_longe");
 			
 			if(PlayerPrefs.GetString("view") == "perto")
-				carregarFase("fase1_pertoo");
+				carregarFase("fase1_perto");
 			
 			if(PlayerPrefs.GetString("view") == "fps")
 				carregarFase("fase1_fps");
@@ -64,7 +64,7 @@ public class final_cena : MonoBehaviour {
 				carregarFase("fase2_longe");
 			
 			if(PlayerPrefs.GetString("view") == "perto")
-				carregarFase("fase1_perto");
+				carregarFase("fase2_perto");
 			
 			if(PlayerPrefs.GetString("view") == "fps")
 				carregarFase("fase2_fps");

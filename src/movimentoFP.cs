@@ -74,7 +74,7 @@ public class movimentoFP : MonoBehaviour {
 	}
 	
 	
-	void OntriggerEnter(Collider other) {
+	void OnTriggerEnter(Collider other) {
 		if(other.tag == "obs")
 		 animation.Play("crash");
 	}
