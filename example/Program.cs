@@ -39,7 +39,7 @@ public static class Program {
 			Engine.Frame();
 		}
 		else if (w[0] == "click" && Engine.Live<MonoBehaviour>().Where(b => b.GetType().GetMethod(arg, Type.EmptyTypes) != null).ToList() is { Count: > 0 } scripts)
-			foreach (var b in scripts) b.GetType().GetMethod(arg).Invoke(b, null);
+			foreach (var b in scripts) b.GetType().GetMethod(arg, Type.EmptyTypes).Invoke(b, null);
 		else if (step.Split('=') is [var key, var value]) PlayerPrefs.SetString(key, value);
 		else Console.WriteLine("bad step: " + step);
 		foreach (var r in Engine.Live<Rigidbody>()) Console.WriteLine("     " + r.gameObject.name + " at " + r.transform.position);

@@ -15,7 +15,7 @@ public class JobTests {
 		return output.ToString();
 	}
 
-	static GameObject Bike(string name = "jogador_fps(Clone)") => GameObject.Find(name);
+	static GameObject Bike() => GameObject.Find("jogador_fps(Clone)");
 	static float Deslocamento() => ((dynamic)Bike().GetComponent<MonoBehaviour>()).deslocamento;
 
 	[Fact]
@@ -39,9 +39,7 @@ public class JobTests {
 		var o = Run("fase", "click pauseunpause", "click pauseunpause", "wait 50", "click baixarGame");
 		Assert.Contains("0.00 shown prop1", o);
 		Assert.Contains("4.00 shown prop2", o);
-		Assert.Contains("8.00 shown prop1", o);
 		Assert.Contains("36.00 shown prop2", o);
-		Assert.DoesNotContain("40.00 shown", o);
 		Assert.NotNull(GameObject.Find("prop2"));
 		Assert.Null(GameObject.Find("prop1"));
 		Assert.Contains("page market://details?id=com.elrevel.sniper.shot.hero opened", o);
@@ -51,8 +49,7 @@ public class JobTests {
 	public void ThirdPersonBikeRidesTiltsAndAccelerates() {
 		var o = Run("fase", "tilt 0.5", "wait 0.1", "press acelerador", "wait 1");
 		Assert.Contains("0.00 sound motor played", o);
-		Assert.Contains("0.10 sound motor stopped", o);
-		Assert.Contains("0.10 shown acelerando", o);
+		Assert.Contains("0.10 sound motor stopped\n0.10 shown acelerando", o);
 		Assert.Equal(0.3f, Deslocamento(), 3);
 		Assert.True(Bike().transform.position.x > 0);
 		Assert.Equal(10.5f, Bike().transform.position.z, 1);

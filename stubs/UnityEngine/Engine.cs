@@ -6,13 +6,13 @@ using System.Linq;
 namespace UnityEngine {
 	public static class Engine {
 		public const float step = 0.02f;
-		public static readonly List<GameObject> scene = new List<GameObject>();
+		internal static readonly List<GameObject> scene = new List<GameObject>();
 		internal static readonly List<Routine> routines = new List<Routine>();
 		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		internal static double time, clock;
 		internal static int frame;
 
-		public static void Log(string line) => Console.WriteLine(clock.ToString("0.00") + " " + line);
+		internal static void Log(string line) => Console.WriteLine(clock.ToString("0.00") + " " + line);
 
 		public static List<T> Live<T>() => scene.Where(o => o.live).SelectMany(o => o.components.OfType<T>()).ToList();
 
