@@ -43,7 +43,10 @@ namespace UnityEngine {
 				for (int i = 0; i < cs.Count; i++) for (int j = i + 1; j < cs.Count; j++) {
 					Collider a = cs[i], b = cs[j];
 					if (!(a.isTrigger || b.isTrigger) || !a.Overlaps(b)) touching.Remove((a, b));
-					else if (touching.Add((a, b))) { a.Send("OnTriggerEnter", b); b.Send("OnTriggerEnter", a); }
+					else if (touching.Add((a, b))) {
+						a.gameObject.SendMessage("OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
+						b.gameObject.SendMessage("OnTriggerEnter", a, SendMessageOptions.DontRequireReceiver);
+					}
 				}
 			}
 			foreach (var b in Live<MonoBehaviour>()) if (b.started) b.Call("Update");

@@ -11,7 +11,8 @@ namespace UnityEngine {
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			var map = new Dictionary<object, object>();
-			var copy = Clone((GameObject)original, null, map);
+			var copy = Clone((GameObject)original, map);
+			copy.name += "(Clone)";
 			foreach (var c in map.Values.OfType<Component>())
 				for (var t = c.GetType(); t != null; t = t.BaseType)
 					foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -23,8 +24,8 @@ namespace UnityEngine {
 			return copy;
 		}
 
-		static GameObject Clone(GameObject o, Transform parent, Dictionary<object, object> map) {
-			var c = new GameObject(o.name + (parent == null ? "(Clone)" : "")) { tag = o.tag, active = o.active };
+		static GameObject Clone(GameObject o, Dictionary<object, object> map) {
+			var c = new GameObject(o.name) { tag = o.tag, active = o.active };
 			c.components.Clear();
 			map[o] = c;
 			foreach (var k in o.components) {
@@ -35,7 +36,7 @@ namespace UnityEngine {
 				c.components.Add(n);
 				map[k] = n;
 			}
-			foreach (var ch in o.transform.children) c.transform.children.Add(Clone(ch.gameObject, c.transform, map).transform);
+			foreach (var ch in o.transform.children) c.transform.children.Add(Clone(ch.gameObject, map).transform);
 			return c;
 		}
 
@@ -93,10 +94,6 @@ namespace UnityEngine {
 		public AudioSource audio => gameObject.GetComponent<AudioSource>();
 		public Rigidbody rigidbody => gameObject.GetComponent<Rigidbody>();
 		internal Component Copy() => (Component)MemberwiseClone();
-
-		internal void Send(string methodName, object value) {
-			foreach (var b in gameObject.components.OfType<MonoBehaviour>()) b.Call(methodName, value);
-		}
 	}
 
 	public class Transform : Component {
