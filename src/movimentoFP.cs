@@ -13,6 +13,7 @@ public class movimentoFP : MonoBehaviour {
 	public float posAtual;
 	public GameObject acelerando;
 	public AudioClip freiando;
+	bool apertou, soltou;
 	// Use this for initialization
 	void Start () {
 		PlayerPrefs.SetString("bateu","false");
@@ -41,7 +42,7 @@ public class movimentoFP : MonoBehaviour {
 		
 		
 		
-		if(Input.GetMouseButtonDown(0))
+		if(apertou)
 		{
 			RaycastHit hit;
 			 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
@@ -52,6 +53,7 @@ public class movimentoFP : MonoBehaviour {
 				{
 					audio.Stop();
 					acelerando.gameObject.SetActive(true);
+				StopAllCoroutines();
 				StartCoroutine(acelerar());
 				}
 				if(hit.transform.tag == "freio")
@@ -59,20 +61,28 @@ public class movimentoFP : MonoBehaviour {
 					audio.Stop();
 					acelerando.gameObject.SetActive(false);
 					audio.PlayOneShot(freiando);
+				StopAllCoroutines();
 				StartCoroutine(freiar());
 				}
 			}
 		}
 		
-		if(Input.GetMouseButtonUp(0))
+		if(soltou)
 		{
 			acelerando.gameObject.SetActive(false);
 			audio.Play();
+		StopAllCoroutines();
 		StartCoroutine(desacelerar());
 		}
 	   }
+	apertou = soltou = false;
 	}
 	
+	// A tap lasts one frame, which may have no physics step, so Update keeps it for the next FixedUpdate.
+	void Update (){
+		apertou = apertou || Input.GetMouseButtonDown(0);
+		soltou = soltou || Input.GetMouseButtonUp(0);
+	}
 	
 	void OnTriggerEnter(Collider other) {
 		if(other.tag == "obs")

@@ -62,8 +62,8 @@ public class movimentoPlayer : MonoBehaviour {
 				if(hit.transform.tag=="acelerador"){//...inclusive um controle virtual com a animação
 					audio.Stop();
 					acelerando.gameObject.SetActive(true);
-					// Each press starts another coroutine while earlier ones keep running, so
-					// their changes to deslocamento add up.
+					// Each control stops the change to deslocamento that the last one started.
+					StopAllCoroutines();
 					StartCoroutine(acelerar());
 				}
 				
@@ -71,6 +71,7 @@ public class movimentoPlayer : MonoBehaviour {
 					audio.Stop();
 					acelerando.gameObject.SetActive(false);
 					audio.PlayOneShot(freiando);
+					StopAllCoroutines();
 					StartCoroutine(freiar());
 				}
 			}
@@ -78,6 +79,7 @@ public class movimentoPlayer : MonoBehaviour {
 		if(Input.GetMouseButtonUp(0)){//Estabelece se o toque terminou, ou seja, o gesto de soltar o botão
 			acelerando.gameObject.SetActive(false);
 			audio.Play();
+			StopAllCoroutines();
 			StartCoroutine(desacelerar());// E deixa ele desacelerar
 
 		}

@@ -85,9 +85,17 @@ public class JobTests {
 		Assert.InRange(Deslocamento(), 0.09f, 0.1f);
 	}
 
+	[Theory]
+	[InlineData("fase")]
+	[InlineData("fps")]
+	public void EachControlStopsTheChangeTheLastOneStarted(string scene) {
+		Run(scene, "press acelerador", "wait 1", "release", "wait 0.5", "press acelerador", "wait 0.5");
+		Assert.InRange(Deslocamento(), 0.34f, 0.36f);
+	}
+
 	[Fact]
 	public void FirstPersonBikeAcceleratesAndCrashesIntoTheObstacle() {
-		var o = Run("fps", "wait 1", "press acelerador", "wait 1");
+		var o = Run("fps", "wait 1", "press acelerador", "wait 1.02");
 		Assert.Equal(0.3f, Deslocamento(), 3);
 		Assert.Contains("animation crash played", o);
 		Assert.DoesNotContain("sound motor played", o);

@@ -124,6 +124,7 @@ namespace UnityEngine {
 		internal bool started;
 
 		public void StartCoroutine(IEnumerator routine) => new Routine { owner = this, it = routine }.Next();
+		public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
 
 		internal bool Call(string methodName, params object[] args) {
 			var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
