@@ -76,15 +76,13 @@ namespace UnityEngine {
 		}
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
-			bool received = false;
-			foreach (var b in components.OfType<MonoBehaviour>()) received |= b.Call(methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver) Engine.Log("no receiver for " + methodName + " on " + name);
+			foreach (var b in components.OfType<MonoBehaviour>()) b.Call(methodName, value);
 		}
 
 		public static GameObject Find(string name) => Engine.scene.FirstOrDefault(o => o.live && o.name == name);
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum SendMessageOptions { DontRequireReceiver }
 
 	public class Component : Object {
 		public GameObject gameObject;
@@ -126,11 +124,8 @@ namespace UnityEngine {
 		public void StartCoroutine(IEnumerator routine) => new Routine { owner = this, it = routine }.Next();
 		public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
 
-		internal bool Call(string methodName, params object[] args) {
-			var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			m?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
-			return m != null;
-		}
+		internal void Call(string methodName, params object[] args) =>
+			GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
 	}
 
 	// A box around its object's position.
@@ -218,11 +213,8 @@ namespace UnityEngine {
 	}
 
 	public static class Application {
-		public static string loadedLevelName;
-
 		// The running scene's objects end with this frame.
 		public static void LoadLevel(string name) {
-			loadedLevelName = name;
 			Engine.Log("level " + name + " loaded");
 			foreach (var o in Engine.scene) o.dead = true;
 		}
