@@ -16,9 +16,8 @@ public class pause : MonoBehaviour {
 
 	public void pauseunpause(){
 
-		bool bol = true;	
 		this.isPaused = !this.isPaused;//Para o jogo e coloca o menu de pause em funcionamento
-		if (this.isPaused == bol) {
+		if (this.isPaused) {
 			Instantiate (this.ads, this.transform.position, this.transform.rotation);//Instancia o objeto de ads
 			// Update keeps running at timeScale 0, but scaled time and physics stop.
 			Time.timeScale=0;
