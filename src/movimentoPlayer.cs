@@ -42,12 +42,12 @@ public class movimentoPlayer : MonoBehaviour {
 		posAtual+=horizontal;
 		 // True only when the previous tilt was negative and the current one is below -0.15. With
 		 // -0.2 then -0.3, posAtual is -0.5, so "left" plays.
-		 if(!(posAtual>=horizontal) && !(horizontal >=-0.15f)){//...O valor negativo vai para esquerda, enquanto o positivo vai para direita
+		 if(posAtual<horizontal && horizontal <-0.15f){//...O valor negativo vai para esquerda, enquanto o positivo vai para direita
             this.animation["left"].speed = 1.5f;
             this.animation.Play("left");
         }
         // Mirror of the left case: previous tilt positive and current above 0.15.
-        if(!(posAtual<=horizontal) && !(horizontal <=0.15f)) {
+        if(posAtual>horizontal && horizontal >0.15f) {
             this.animation["rigth"].speed = 1.5f;
               this.animation.Play("rigth");
         }
