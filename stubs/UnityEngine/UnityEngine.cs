@@ -95,24 +95,24 @@ namespace UnityEngine {
 	}
 
 	public class Transform : Component {
-		internal Transform up;
+		internal Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
 		Vector3 offset;
 		public Quaternion rotation;
 
 		public Vector3 position {
-			get => up == null ? offset : up.position + offset;
-			set => offset = up == null ? value : value - up.position;
+			get => parentTransform == null ? offset : parentTransform.position + offset;
+			set => offset = parentTransform == null ? value : value - parentTransform.position;
 		}
 
 		// A child keeps its offset from its parent.
 		public Transform parent {
-			get => up;
+			get => parentTransform;
 			set {
 				var at = position;
-				up?.children.Remove(this);
-				up = value;
-				up?.children.Add(this);
+				parentTransform?.children.Remove(this);
+				parentTransform = value;
+				parentTransform?.children.Add(this);
 				position = at;
 			}
 		}
