@@ -24,12 +24,12 @@ public static class Program {
 	}
 
 	static void Step(string step) {
-		var w = step.Split(' ', 2);
-		var arg = w.Length > 1 ? w[1] : "";
+		var words = step.Split(' ', 2);
+		var arg = words.Length > 1 ? words[1] : "";
 		bool number = float.TryParse(arg, out var x);
-		if (w[0] == "wait" && number) Engine.Play(x);
-		else if (w[0] == "tilt" && number) Input.acceleration = new Vector3(x, 0, 0);
-		else if (w[0] == "press" && Engine.Live<Transform>().FirstOrDefault(t => t.tag == arg) is Transform target) {
+		if (words[0] == "wait" && number) Engine.Play(x);
+		else if (words[0] == "tilt" && number) Input.acceleration = new Vector3(x, 0, 0);
+		else if (words[0] == "press" && Engine.Live<Transform>().FirstOrDefault(t => t.tag == arg) is Transform target) {
 			Input.mousePosition = target.position;
 			Input.buttonDown = true;
 			Engine.Frame();
@@ -38,7 +38,7 @@ public static class Program {
 			Input.buttonUp = true;
 			Engine.Frame();
 		}
-		else if (w[0] == "click" && Engine.Live<MonoBehaviour>().Where(b => b.GetType().GetMethod(arg, Type.EmptyTypes) != null).ToList() is { Count: > 0 } scripts)
+		else if (words[0] == "click" && Engine.Live<MonoBehaviour>().Where(b => b.GetType().GetMethod(arg, Type.EmptyTypes) != null).ToList() is { Count: > 0 } scripts)
 			foreach (var b in scripts) b.GetType().GetMethod(arg, Type.EmptyTypes).Invoke(b, null);
 		else if (step.Split('=') is [var key, var value]) PlayerPrefs.SetString(key, value);
 		else Console.WriteLine("bad step: " + step);
