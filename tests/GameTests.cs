@@ -1,4 +1,4 @@
-// One test a job of the scope, each run through the host example as a user runs it, then the branches the jobs rest on.
+// One test for each thing the game does, each run through the host example as a user runs it, then the branches those rest on.
 using System;
 using System.IO;
 using UnityEngine;
@@ -7,7 +7,7 @@ using Xunit;
 // The engine's state is static: the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests {
+public class GameTests {
 	static string Run(params string[] args) {
 		var output = new StringWriter();
 		Console.SetOut(output);
